@@ -129,14 +129,19 @@ namespace UnityEngine
 		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
 		{
 			if (ignore)
-				ignored.Add((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
+				ignored.Add(Pair(layer1, layer2));
 			else
-				ignored.Remove((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
+				ignored.Remove(Pair(layer1, layer2));
 		}
 
 		internal static bool Ignored(int layer1, int layer2)
 		{
-			return ignored.Contains((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
+			return ignored.Contains(Pair(layer1, layer2));
+		}
+
+		private static (int, int) Pair(int layer1, int layer2)
+		{
+			return (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
 		}
 
 		/// <summary>
