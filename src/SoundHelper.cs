@@ -15,8 +15,7 @@ class SoundHelper
 		asource.volume = 1.0f;
 		asource.Play ();
 
-		// The object lives exactly one clip length. A pitch above 1 finishes early and leaves it
-		// idle until then; a pitch below 1 is cut off before the end.
+		// The object lives exactly one clip length.
 		GameObject.Destroy(snd, clip.length);
 	}
 
@@ -36,7 +35,7 @@ class SoundHelper
 	}
 	
 	/// <summary>
-	/// Pitch changes playback length, but destruction still uses the unscaled clip length.
+	/// Pitch changes playback length, so the object lives the clip length divided by the pitch.
 	/// </summary>
 	public static void PlaySound(AudioClip clip, float volume, float pitch)
 	{
@@ -48,7 +47,7 @@ class SoundHelper
 		asource.volume = volume;
 		asource.Play ();
 		
-		GameObject.Destroy(snd, clip.length);
+		GameObject.Destroy(snd, clip.length / pitch);
 	}
 
 	/// <summary>
@@ -88,6 +87,6 @@ class SoundHelper
 		asource.volume = volume;
 		asource.Play ();
 		
-		GameObject.Destroy(snd, clip.length);
+		GameObject.Destroy(snd, clip.length / pitch);
 	}
 }

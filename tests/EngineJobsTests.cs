@@ -46,7 +46,7 @@ public class EngineJobsTests
 		Assert.Equal((0.4f, 2f, Vector3.zero), (first.volume, first.pitch, first.transform.position));
 		Assert.Equal((0.7f, new Vector3(3, 4, 0)), (second.volume, second.transform.position));
 		Host.Play("28");
-		Assert.Equal(2, Play.Count("Snd: boom"));
+		Assert.Equal(1, Play.Count("Snd: boom"));
 		Host.Play("3");
 		Assert.Equal(0, Play.Count("Snd: boom"));
 	}
