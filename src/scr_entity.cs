@@ -75,7 +75,7 @@ public class scr_entity : MonoBehaviour
 	protected BoxCollider2D kickBox;
 
 	protected bool isStunned = false;
-	protected float stunDuration = 0.0f;
+	protected float stunEndTime = 0.0f;
 	protected GameObject currentStunFX;
 
 	/// <summary>
@@ -183,7 +183,7 @@ public class scr_entity : MonoBehaviour
 		// attack, until the stun deadline passes.
 		if (isStunned)
 		{
-			if (Time.time > stunDuration)
+			if (Time.time > stunEndTime)
 			{
 				isStunned = false;
 				Destroy (currentStunFX);
@@ -411,11 +411,11 @@ public class scr_entity : MonoBehaviour
 	public virtual void Stunned(float duration)
 	{
 		// Check to overlap the stun
-		if (Time.time + duration < stunDuration)
+		if (Time.time + duration < stunEndTime)
 			return;
 		
 		isStunned = true;
-		stunDuration = Time.time + duration;
+		stunEndTime = Time.time + duration;
 		
 		rigidbody2D.velocity = new Vector2(0, rigidbody2D.velocity.y);
 		
