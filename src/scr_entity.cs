@@ -217,7 +217,7 @@ public class scr_entity : MonoBehaviour
 					{
 						// Flipping the whole transform mirrors the sprite, the hit boxes and the
 						// punch and kick direction.
-						transform.localScale = new Vector3(1, 1, 1);
+						transform.localScale = Vector3.one;
 					}
 				}
 				else if (horizontal < 0)
@@ -482,7 +482,7 @@ public class scr_entity : MonoBehaviour
 	public bool IsGrounded()
 	{
 		// Grounded means a 1.5-unit ray downward from the pivot hits something in layerMap.
-		return (Physics2D.Raycast((Vector2)transform.position, -Vector2.up, 1.5f, layerMap.value).collider != null );
+		return (Physics2D.Raycast(transform.position, -Vector2.up, 1.5f, layerMap.value).collider != null );
 	}
 
 	public bool IsStunned()

@@ -23,8 +23,8 @@ class scr_gameManager : MonoBehaviour
 	List<scr_items> items = new List<scr_items>();
 	public scr_items itemCoin;
 
-	public Vector2 minItemSpawn = new Vector2(0, 0);
-	public Vector2 maxItemSpawn = new Vector2(0, 0);
+	public Vector2 minItemSpawn = Vector2.zero;
+	public Vector2 maxItemSpawn = Vector2.zero;
 
 	public float spawnTime = 5.0f;
 	private float spawnTimer = 0.0f;
